@@ -1,0 +1,10 @@
+namespace SyviTor.Settings.Attributes
+{
+    public enum SerializeFormat
+    {
+        SimpleString,
+        XMLString,
+        BinaryData,
+        BinaryBase64String
+    }
+}

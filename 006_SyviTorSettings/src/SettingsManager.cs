@@ -1,0 +1,195 @@
+using System;
+using System.Linq;
+using SyviTor.Settings.Attributes;
+using SyviTor.Errors.Exceptions;
+using System.Reflection;
+using SyviTor.Errors;
+using System.Xml.Serialization;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+
+namespace SyviTor.Settings
+{
+    public abstract class SettingsManager
+    {
+
+        protected abstract object getUserSetting(string fullName);
+        protected abstract object getWorkplaceSetting(string fullName, string workplace);
+        protected abstract object getGlobalSetting(string fullName);
+
+        protected abstract void setUserSetting(string fullName, object value);
+        protected abstract void setWorkplaceSetting(string fullName, string workplace, object value);
+        protected abstract void setGlobalSetting(string fullName, object value);
+
+        protected static SettingsManager m_Singleton;
+
+        public static SettingsManager Current
+        {
+            get
+            {
+                if (m_Singleton == null)
+                {
+                    m_Singleton = (SettingsManager)Activator.CreateInstance(MethodBase.GetCurrentMethod().DeclaringType);
+                }
+                return m_Singleton;
+            }
+        }
+
+        protected BinaryFormatter m_BinarySerializer;
+
+        protected SettingsManager()
+        {
+        }
+
+        public string GetString(object name)
+        {
+            return Get<string>(name);
+        }
+
+        public T Get<T>(object name)
+        {
+            try
+            {
+                SettingsParameterAttribute Attribute = _getAttribute(name);
+                string ValueName = Attribute.AlternateName == null ? name.ToString() : Attribute.AlternateName;
+                object DefaultValue = Attribute.DefaultValue;
+                SerializeFormat Format = Attribute.Format;
+
+                object RawValue = null;
+
+                if (Attribute.AllowUser)
+                {
+                    RawValue = getUserSetting(ValueName);
+                }
+                else if (Attribute.AllowWorkplace)
+                {
+                    RawValue = getWorkplaceSetting(ValueName, Environment.MachineName);
+                }
+                else if (Attribute.AllowGlobal)
+                {
+                    RawValue = getGlobalSetting(ValueName);
+                }
+
+                if (RawValue == null)
+                    if (DefaultValue is T)
+                        return (T)DefaultValue;
+                    else
+                        return (T)Convert.ChangeType(DefaultValue, typeof(T));
+
+                switch (Format)
+                {
+                    case SerializeFormat.XMLString:
+                        return _xmlDeserialize<T>((string)RawValue);
+                    case SerializeFormat.BinaryData:
+                        throw new NotSupportedException();
+                    case SerializeFormat.BinaryBase64String:
+                        return _binDeserialize<T>((string)RawValue);
+                    case SerializeFormat.SimpleString:
+                    default:
+                        return (T)Convert.ChangeType(RawValue, typeof(T));
+                }
+            }
+            catch (Exception ex)
+            {
+                throw new InternalException(EventImportance.VERY_IMPORTANT, "Не удалось прочитать значение параметра конфигурации", ex);
+            }
+        }
+
+        public void Set(object name, object value)
+        {
+            try
+            {
+                SettingsParameterAttribute Attribute = _getAttribute(name);
+                string ValueName = Attribute.AlternateName == null ? name.ToString() : Attribute.AlternateName;
+                SerializeFormat Format = Attribute.Format;
+
+                object RawValue = value;
+
+                switch (Format)
+                {
+                    case SerializeFormat.XMLString:
+                        RawValue = _xmlSerialize(value);
+                        break;
+                    case SerializeFormat.BinaryData:
+                        throw new NotSupportedException();
+                    case SerializeFormat.BinaryBase64String:
+                        RawValue = _binSerialize(value);
+                        break;
+                    case SerializeFormat.SimpleString:
+                        break;
+                }
+
+                if (Attribute.AllowUser)
+                {
+                    setUserSetting(ValueName, RawValue);
+                }
+                else if (Attribute.AllowWorkplace)
+                {
+                    setWorkplaceSetting(ValueName, Environment.MachineName, RawValue);
+                }
+                else if (Attribute.AllowGlobal)
+                {
+                    setGlobalSetting(ValueName, RawValue);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                throw new InternalException(EventImportance.VERY_IMPORTANT, "Не удалось записать значение параметра конфигурации", ex);
+            }
+        }
+
+        private static SettingsParameterAttribute _getAttribute(object name)
+        {
+            MemberInfo field = (MemberInfo)name.GetType().GetMember(name.ToString()).GetValue(0);
+            return (SettingsParameterAttribute)field.GetCustomAttributes(typeof(SettingsParameterAttribute), false).GetValue(0);
+
+        }
+
+        private static string _xmlSerialize(object source)
+        {
+            using (StringWriter stringwriter = new StringWriter())
+            {
+                XmlSerializer serializer = new XmlSerializer(source.GetType());
+                serializer.Serialize(stringwriter, source);
+                return stringwriter.ToString();
+            }
+
+        }
+        private static T _xmlDeserialize<T>(string source)
+        {
+            using (StringReader stringreader = new StringReader(source))
+            {
+                XmlSerializer serializer = new XmlSerializer(typeof(T));
+                return (T)serializer.Deserialize(stringreader);
+            }
+
+        }
+
+        private string _binSerialize(object source)
+        {
+            if (m_BinarySerializer == null)
+            {
+                m_BinarySerializer = new BinaryFormatter();
+            }
+            using (MemoryStream memorystream = new MemoryStream())
+            {
+                m_BinarySerializer.Serialize(memorystream, source);
+                return Convert.ToBase64String(memorystream.ToArray());
+            }
+        }
+        private T _binDeserialize<T>(string source)
+        {
+            if (m_BinarySerializer == null)
+            {
+                m_BinarySerializer = new BinaryFormatter();
+            }
+            using (MemoryStream memorystream = new MemoryStream(Convert.FromBase64String(source)))
+            {
+                return (T)m_BinarySerializer.Deserialize(memorystream);
+            }
+        }
+
+
+    }
+}
