@@ -102,7 +102,7 @@ namespace SyviTor.Errors
                     // logged as Error.
                     if (ex is Exceptions.InternalException)
                     {
-                        log.AddEvent(((Exceptions.InternalException)ex).Importance, ex);
+                        log.AddEvent((Logger.AbstractLog.EventImportance)((Exceptions.InternalException)ex).Importance, ex);
                     }
                     else
                     {

@@ -28,7 +28,7 @@ namespace RenneZo
                 AbstractLog.SingleLog.Open(new Dictionary<string, object>
                                                {
                                                    { "logdirectory", Path.Combine(DataPath, "logs") },
-                                                   { "loglevel", AbstractLog.EventImportance.Details }
+                                                   { "loglevel", AbstractLog.EventImportance.Information }
                                                });
                 ErrorHandler.Initialize(AbstractLog.SingleLog, true);
 

@@ -32,12 +32,12 @@ namespace RenneZo
 			if (newVersion <= currentVersion)
 				return;
 
-            AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Details, string.Format("Начат процесс обновления. Текущая версия: {0}. Новая версия: {1}.", currentVersion, newVersion));
+            AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Information, string.Format("Начат процесс обновления. Текущая версия: {0}. Новая версия: {1}.", currentVersion, newVersion));
 			
 			string fileName = Path.GetTempFileName();
 			GET_file(URL + "update.zip", fileName);
 
-            AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Details, string.Format("Файл обновления загружен: {0}.", fileName));
+            AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Information, string.Format("Файл обновления загружен: {0}.", fileName));
 			
 			ServiceController sc = new ServiceController(SERVICE_NAME);
             try
@@ -65,7 +65,7 @@ namespace RenneZo
 					File.Delete(fileName);
 				}
 
-            	AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Details, string.Format("Выполнена распаковка в каталог {0}.", path));
+            	AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Information, string.Format("Выполнена распаковка в каталог {0}.", path));
             }
             finally
             {
@@ -84,7 +84,7 @@ namespace RenneZo
             }
 			
 			Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\TelnoVik\Lanlavik", "Version", newVersion);
-            AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Details, string.Format("Обновление до версии {0} успешно выполнено.", newVersion));
+            AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Information, string.Format("Обновление до версии {0} успешно выполнено.", newVersion));
 		}
 
 		

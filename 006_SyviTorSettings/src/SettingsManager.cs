@@ -91,7 +91,7 @@ namespace SyviTor.Settings
             }
             catch (Exception ex)
             {
-                throw new InternalException(EventImportance.VERY_IMPORTANT, "Не удалось прочитать значение параметра конфигурации", ex);
+                throw new InternalException(EventImportance.Error, "Не удалось прочитать значение параметра конфигурации", ex);
             }
         }
 
@@ -135,7 +135,7 @@ namespace SyviTor.Settings
             }
             catch (Exception ex)
             {
-                throw new InternalException(EventImportance.VERY_IMPORTANT, "Не удалось записать значение параметра конфигурации", ex);
+                throw new InternalException(EventImportance.Error, "Не удалось записать значение параметра конфигурации", ex);
             }
         }
 

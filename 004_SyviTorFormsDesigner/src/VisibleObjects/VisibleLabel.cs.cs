@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using SyviTor.Forms.Designer.Objects;
+using Label = System.Windows.Forms.Label;
 
 namespace SyviTor.Forms.Designer.VisibleObjects
 {
