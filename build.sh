@@ -4,12 +4,18 @@ set -e
 cd "$(dirname "$0")"
 
 need=""
-for p in mono-complete mono-4.0-service xvfb xauth firebird3.0-server; do
+for p in mono-complete mono-4.0-service xvfb xauth firebird3.0-server locales; do
 	dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then
 	apt-get update
 	DEBIAN_FRONTEND=noninteractive apt-get install -y $need
+fi
+
+# the users' culture, also for Mono's Encoding.Default
+if ! locale -a | grep -qi '^ru_RU.utf8$'; then
+	sed -i 's/^# *ru_RU.UTF-8 UTF-8/ru_RU.UTF-8 UTF-8/' /etc/locale.gen
+	locale-gen
 fi
 
 dotnet build SyviTor.slnx
