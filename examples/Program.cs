@@ -15,8 +15,16 @@ namespace SyviTor.Examples
                 case "logger":
                     LoggerExample.Run(args);
                     return 0;
+                case "errors":
+                    ErrorsExample.Run(args);
+                    return 0;
+                case "settings":
+                    SettingsExample.Run(args);
+                    return 0;
                 default:
                     Console.WriteLine("usage: SyviTor.Examples.exe logger <folder> <firebird connection string> <log server url>");
+                    Console.WriteLine("       SyviTor.Examples.exe errors <Debug|Information|Warning|Error|Fatal|plain> [log folder]");
+                    Console.WriteLine("       SyviTor.Examples.exe settings [folder]");
                     return 1;
             }
         }

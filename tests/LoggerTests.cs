@@ -70,7 +70,7 @@ namespace SyviTor.Tests
 
             string[] files = Directory.GetFiles(folder);
             Directory.Delete(folder, true);
-            Assert.Equal(1, files.Length);
+            Assert.Single(files);
         }
 
         [Fact]

@@ -14,7 +14,6 @@ using Xunit;
 
 namespace SyviTor.Tests
 {
-    [Collection("static")]
     public class RenneZoTests : IDisposable
     {
         const string KEY = @"HKEY_LOCAL_MACHINE\SOFTWARE\TelnoVik\Lanlavik";

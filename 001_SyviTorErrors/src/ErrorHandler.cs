@@ -131,8 +131,9 @@ namespace SyviTor.Errors
 
         protected virtual void showException(Exception ex)
         {
-            // Services and other non-interactive sessions get no console or dialog output.
-            if (!Environment.UserInteractive)
+            // Services and other non-interactive sessions get no console or dialog output. Outside
+            // Windows (Mono) UserInteractive is always false, so there it tells nothing.
+            if (!Environment.UserInteractive && Environment.OSVersion.Platform == PlatformID.Win32NT)
                 return;
             if (ex is Exceptions.InternalException)
             {
