@@ -21,10 +21,14 @@ namespace SyviTor.Examples
                 case "settings":
                     SettingsExample.Run(args);
                     return 0;
+                case "plugins":
+                    PluginsExample.Run(args);
+                    return 0;
                 default:
                     Console.WriteLine("usage: SyviTor.Examples.exe logger <folder> <firebird connection string> <log server url>");
                     Console.WriteLine("       SyviTor.Examples.exe errors <Debug|Information|Warning|Error|Fatal|plain> [log folder]");
                     Console.WriteLine("       SyviTor.Examples.exe settings [folder]");
+                    Console.WriteLine("       SyviTor.Examples.exe plugins [folder]");
                     return 1;
             }
         }
