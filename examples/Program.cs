@@ -24,11 +24,19 @@ namespace SyviTor.Examples
                 case "plugins":
                     PluginsExample.Run(args);
                     return 0;
+                case "designer":
+                    DesignerExample.Run(args);
+                    return 0;
+                case "baseform":
+                    BaseFormExample.Run(args);
+                    return 0;
                 default:
                     Console.WriteLine("usage: SyviTor.Examples.exe logger <folder> <firebird connection string> <log server url>");
                     Console.WriteLine("       SyviTor.Examples.exe errors <Debug|Information|Warning|Error|Fatal|plain> [log folder]");
                     Console.WriteLine("       SyviTor.Examples.exe settings [folder]");
                     Console.WriteLine("       SyviTor.Examples.exe plugins [folder]");
+                    Console.WriteLine("       SyviTor.Examples.exe designer <layout.xml>");
+                    Console.WriteLine("       SyviTor.Examples.exe baseform [position file]");
                     return 1;
             }
         }
