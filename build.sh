@@ -31,7 +31,8 @@ export SYVITOR_FB_CONNECTION="DataSource=127.0.0.1;Database=$db;User=$ISC_USER;P
 
 export MONO_IOMAP=all LANG=ru_RU.UTF-8
 rm -f tests/bin/results.xml
-xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe \
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
 	tests/bin/Debug/net48/SyviTor.Tests.dll -noappdomain -xml tests/bin/results.xml || true
 passed=$(grep -o 'passed="[0-9]*"' tests/bin/results.xml | head -1 | tr -dc 0-9)
 failed=$(grep -o 'failed="[0-9]*"' tests/bin/results.xml | head -1 | tr -dc 0-9)

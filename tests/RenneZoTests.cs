@@ -42,6 +42,8 @@ namespace SyviTor.Tests
             AbstractLog.SingleLog = null;
             if (m_SavedVersion != null)
                 Registry.SetValue(KEY, "Version", m_SavedVersion);
+            else
+                Registry.LocalMachine.OpenSubKey(@"SOFTWARE\TelnoVik\Lanlavik", true).DeleteValue("Version");
             Directory.Delete(m_Root, true);
         }
 
