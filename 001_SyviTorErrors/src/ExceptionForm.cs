@@ -27,7 +27,7 @@ namespace SyviTor.Forms
             txtDetails.Multiline = true;
             txtDetails.ReadOnly = true;
             txtDetails.ScrollBars = ScrollBars.Both;
-            txtDetails.Text = ex.ToString().Replace("\n", Environment.NewLine);
+            txtDetails.Text = ex.ToString();
 
             Button btnClose = new Button();
             btnClose.Dock = DockStyle.Bottom;
