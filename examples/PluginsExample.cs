@@ -22,7 +22,8 @@ namespace SyviTor.Examples
                 Console.WriteLine("    GetPluginDescription: {0}", PluginsManager<ExamplePlugin>.GetPluginDescription(info.FileName, info.ClassName));
                 Console.WriteLine("    Run: {0}", PluginsManager<ExamplePlugin>.CreatePluginInstance(info.FileName, info.ClassName).Run());
             }
-            foreach (string file in Directory.GetFiles(folder, "*.dll"))
+            string file = Path.Combine(folder, Path.GetFileName(typeof(ForeignPlugin).Assembly.Location));
+            if (File.Exists(file))
                 Console.WriteLine("ContainsPlugin({0}, {1}): {2}", Path.GetFileName(file), typeof(ForeignPlugin).FullName,
                     PluginsManager<ExamplePlugin>.ContainsPlugin(file, typeof(ForeignPlugin).FullName));
         }

@@ -1,4 +1,4 @@
-// Stand-in for System.ServiceProcess.ServiceController, compiled into RenneZo on this machine only:
+// Stand-in for System.ServiceProcess.ServiceController, compiled into RenneZo only outside Windows:
 // Mono's own throws NotImplementedException on Linux and there is no Windows service manager here.
 // It keeps each named service's status in this process, Running until stopped.
 using System.Collections.Generic;
