@@ -2,11 +2,12 @@
 // Mono's own throws NotImplementedException on Linux and there is no Windows service manager here.
 // It keeps each named service's status in this process, Running until stopped.
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Threading;
 
 namespace System.ServiceProcess
 {
-	public class ServiceController
+	public class ServiceController : Component
 	{
 		static readonly Dictionary<string, ServiceControllerStatus> s_Statuses = new Dictionary<string, ServiceControllerStatus>();
 

@@ -35,53 +35,64 @@ namespace RenneZo
             AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Information, string.Format("Начат процесс обновления. Текущая версия: {0}. Новая версия: {1}.", currentVersion, newVersion));
 			
 			string fileName = Path.GetTempFileName();
-			GET_file(URL + "update.zip", fileName);
+			try
+			{
+				GET_file(URL + "update.zip", fileName);
+			}
+			catch
+			{
+				File.Delete(fileName);
+				throw;
+			}
 
             AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Information, string.Format("Файл обновления загружен: {0}.", fileName));
 			
-			ServiceController sc = new ServiceController(SERVICE_NAME);
-            try
-            {
-				if (sc.Status != ServiceControllerStatus.Stopped)
-    			{
-    	            sc.Stop();
-    	            sc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromMilliseconds(TIMEOUT));
-                }
-            }
-            catch (Exception eStop)
-            {
-                throw new InternalException(SyviTor.Errors.EventImportance.Error, @"Не удалось остановить сервис", eStop);
-            }
+			using (ServiceController sc = new ServiceController(SERVICE_NAME))
+			{
+	            try
+	            {
+					if (sc.Status != ServiceControllerStatus.Stopped)
+	    			{
+	    	            sc.Stop();
+	    	            sc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromMilliseconds(TIMEOUT));
+	                }
+	            }
+	            catch (Exception eStop)
+	            {
+	                File.Delete(fileName);
+	                throw new InternalException(SyviTor.Errors.EventImportance.Error, @"Не удалось остановить сервис", eStop);
+	            }
 
-            try
-            {
-				string path = Path.Combine(Program.AppPath, @"..\Exchange");
-				try
-				{
-	            	unzip(fileName, path);
-				}
-				finally
-				{
-					File.Delete(fileName);
-				}
+	            try
+	            {
+					string path = Path.Combine(Program.AppPath, @"..\Exchange");
+					try
+					{
+		            	unzip(fileName, path);
+					}
+					finally
+					{
+						File.Delete(fileName);
+					}
 
-            	AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Information, string.Format("Выполнена распаковка в каталог {0}.", path));
-            }
-            finally
-            {
-            	try
-            	{
-		            if (sc.Status != ServiceControllerStatus.Running)
-    		        {
-		                sc.Start();
-		                sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromMilliseconds(TIMEOUT));
-    		        }
-        	    }
-        	    catch (Exception eStart)
-        	    {
-        	        throw new InternalException(SyviTor.Errors.EventImportance.Error, "Не удалось запустить сервис", eStart);
-        	    }
-            }
+	            	AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Information, string.Format("Выполнена распаковка в каталог {0}.", path));
+	            }
+	            finally
+	            {
+	            	try
+	            	{
+			            if (sc.Status != ServiceControllerStatus.Running)
+	    		        {
+			                sc.Start();
+			                sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromMilliseconds(TIMEOUT));
+	    		        }
+	        	    }
+	        	    catch (Exception eStart)
+	        	    {
+	        	        throw new InternalException(SyviTor.Errors.EventImportance.Error, "Не удалось запустить сервис", eStart);
+	        	    }
+	            }
+			}
 			
 			Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\TelnoVik\Lanlavik", "Version", newVersion);
             AbstractLog.SingleLog.AddEvent(AbstractLog.EventImportance.Information, string.Format("Обновление до версии {0} успешно выполнено.", newVersion));
@@ -105,11 +116,16 @@ namespace RenneZo
 
 		static void unzip(string zipFile, string directory)
 		{
+            string root = Path.GetFullPath(directory) + Path.DirectorySeparatorChar;
             using (ZipInputStream zip = new ZipInputStream(File.OpenRead(zipFile)))
             {
                 ZipEntry entry;
                 while ((entry = zip.GetNextEntry()) != null)
 	            {
+	                // Файлы архива пишутся только внутрь каталога распаковки
+	                if (!Path.GetFullPath(Path.Combine(directory, entry.Name)).StartsWith(root, StringComparison.Ordinal))
+	                    throw new InvalidDataException("Недопустимый путь в архиве: " + entry.Name);
+
 	                string entryDirectory = Path.Combine(directory, Path.GetDirectoryName(entry.Name));
 	                string entryFileName = Path.GetFileName(entry.Name);
 
@@ -140,9 +156,12 @@ namespace RenneZo
 		    HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
 		    request.Timeout = TIMEOUT;
 		    request.Method = "GET";
-		    HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-		    string result = new StreamReader(response.GetResponseStream()).ReadToEnd();
-		    return result;
+		    using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+		    using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+		    {
+		        string result = reader.ReadToEnd();
+		        return result;
+		    }
 		}
 
 		private const int kBytesToRead = 16*1024;
