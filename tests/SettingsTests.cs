@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using SyviTor.Errors.Exceptions;
 using SyviTor.Settings;
 using SyviTor.Settings.Attributes;
@@ -68,9 +70,23 @@ namespace SyviTor.Tests
         }
 
         [Fact]
-        public void BinaryDataAndUnknownNamesAreRefusedAsInternalException()
+        public void CurrentIsTheCallersStorage()
+        {
+            SettingsManager.Current.Set(Parameter.User, "Петров");
+            Assert.Equal("Петров", ((MemorySettings)SettingsManager.Current).Values["user:User"]);
+            Assert.Equal("Петров", SettingsManager.Current.GetString(Parameter.User));
+        }
+
+        [Fact]
+        public void BinaryDataAnotherTypeAndUnknownNamesAreRefusedAsInternalException()
         {
             var settings = new MemorySettings();
+            using (var stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, new Version(1, 2));
+                settings.Values["global:GlobalBinary"] = Convert.ToBase64String(stream.ToArray());
+            }
+            Assert.IsType<SerializationException>(Assert.Throws<InternalException>(() => settings.Get<DateTime>(Parameter.GlobalBinary)).InnerException);
             settings.Values["global:Binary"] = new byte[] { 1 };
             Assert.IsType<NotSupportedException>(Assert.Throws<InternalException>(() => settings.Set(Parameter.Binary, new byte[] { 1 })).InnerException);
             Assert.IsType<NotSupportedException>(Assert.Throws<InternalException>(() => settings.Get<byte[]>(Parameter.Binary)).InnerException);
@@ -97,7 +113,10 @@ namespace SyviTor.Tests
                 else
                     File.WriteAllText(file, content);
                 XMLSettingsManager<Config> manager = XMLSettingsManager<Config>.LoadFrom(file);
-                Assert.Contains("<Port>3050</Port>", File.ReadAllText(file));
+                if (content == null)
+                    Assert.Contains("<Port>3050</Port>", File.ReadAllText(file));
+                else
+                    Assert.Equal(content, File.ReadAllText(file));
                 return manager;
             }
             finally
@@ -107,7 +126,7 @@ namespace SyviTor.Tests
         }
 
         [Fact]
-        public void MissingBrokenOrFailingConfigGivesAndWritesTheDefaults()
+        public void MissingBrokenOrFailingConfigGivesTheDefaultsAndOnlyAMissingOneIsWritten()
         {
             Assert.Equal(3050, loadFrom(null).Config.Port);
             Assert.Equal(3050, loadFrom("<Config><Port>").Config.Port);

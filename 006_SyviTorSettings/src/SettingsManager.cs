@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using SyviTor.Settings.Attributes;
 using SyviTor.Errors.Exceptions;
@@ -6,6 +7,7 @@ using System.Reflection;
 using SyviTor.Errors;
 using System.Xml.Serialization;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace SyviTor.Settings
@@ -29,7 +31,9 @@ namespace SyviTor.Settings
             {
                 if (m_Singleton == null)
                 {
-                    m_Singleton = (SettingsManager)Activator.CreateInstance(MethodBase.GetCurrentMethod().DeclaringType);
+                    // Хранилище - подкласс вызывающей программы: первый неабстрактный наследник среди загруженных сборок
+                    m_Singleton = (SettingsManager)Activator.CreateInstance(AppDomain.CurrentDomain.GetAssemblies()
+                        .SelectMany(a => a.GetTypes()).First(t => t.IsSubclassOf(typeof(SettingsManager)) && !t.IsAbstract));
                 }
                 return m_Singleton;
             }
@@ -184,9 +188,43 @@ namespace SyviTor.Settings
             {
                 m_BinarySerializer = new BinaryFormatter();
             }
+            // Читаются только типы, из которых состоит T
+            m_BinarySerializer.Binder = new TypeBinder(typeof(T));
             using (MemoryStream memorystream = new MemoryStream(Convert.FromBase64String(source)))
             {
                 return (T)m_BinarySerializer.Deserialize(memorystream);
+            }
+        }
+
+        /// <summary>
+        /// Пропускает при чтении только ожидаемый тип и типы его полей
+        /// </summary>
+        private class TypeBinder : SerializationBinder
+        {
+            private readonly HashSet<Type> m_Allowed = new HashSet<Type>();
+
+            public TypeBinder(Type type)
+            {
+                _allow(type);
+            }
+
+            private void _allow(Type type)
+            {
+                if (type == null || !m_Allowed.Add(type))
+                    return;
+                _allow(type.GetElementType());
+                foreach (Type argument in type.GetGenericArguments())
+                    _allow(argument);
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    _allow(field.FieldType);
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !m_Allowed.Contains(type))
+                    throw new SerializationException("Недопустимый тип в значении параметра: " + typeName);
+                return type;
             }
         }
 

@@ -74,7 +74,9 @@ namespace SyviTor.Settings
             catch (Exception)
             {
                 var Manager = InitDefault();
-                Manager.SaveTo(FileName);
+                // Существующий файл не затирается: его можно исправить
+                if (!File.Exists(FileName))
+                    Manager.SaveTo(FileName);
                 return Manager;
             }
         }
@@ -86,10 +88,11 @@ namespace SyviTor.Settings
 
         public void SaveTo(string FileName)
         {
-                FileStream fs = new FileStream(FileName, FileMode.Create);
-                XmlSerializer s = new XmlSerializer(typeof(TConfig));
-                s.Serialize(fs, m_Config);
-                fs.Close();
+                using (FileStream fs = new FileStream(FileName, FileMode.Create))
+                {
+                    XmlSerializer s = new XmlSerializer(typeof(TConfig));
+                    s.Serialize(fs, m_Config);
+                }
         }
 
         public static XMLSettingsManager<TConfig> InitDefault()
