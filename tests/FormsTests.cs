@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using SyviTor.Forms.Data;
@@ -19,7 +20,7 @@ namespace SyviTor.Tests
         [Fact]
         public void LayoutWithEveryKindLoadsOntoTheSurfaceAndSavesTheSame()
         {
-            var layout = new SCO.Form { Size = new Size(640, 480) };
+            var layout = new SCO.Form { Size = new Size(500, 400) };
             layout.Controls.Add(new SCO.Label { Name = "lbl", Text = "Подпись", Position = new Point(10, 20), Size = new Size(60, 21) });
             layout.Controls.Add(new EditBox { Name = "edit", Position = new Point(10, 60), Size = new Size(200, 20) });
             layout.Controls.Add(new SCO.CheckBox { Name = "check", Position = new Point(10, 100), Size = new Size(15, 14) });
@@ -30,10 +31,20 @@ namespace SyviTor.Tests
                 new XmlSerializer(typeof(SCO.Form), new[] { typeof(SCO.Label), typeof(EditBox), typeof(SCO.CheckBox), typeof(SelectBox), typeof(DateTimeBox) }).Serialize(stream, layout);
 
             var designer = new DesignerControl();
+            Func<string, object> field = name => typeof(DesignerControl).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(designer);
+            var grid = (PropertyGrid)field("propControl");
             designer.Load(first);
+            // щелчок выбирает метку, затем файл загружается снова
+            typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(((SplitContainer)designer.Controls[0]).Panel2.Controls[0].Controls[0], new object[] { EventArgs.Empty });
+            Assert.IsType<SCO.Label>(grid.SelectedObject);
             designer.Save(second);
+            designer.Load(second);
 
             System.Windows.Forms.Control surface = ((SplitContainer)designer.Controls[0]).Panel2.Controls[0];
+            Assert.Null(grid.SelectedObject);
+            Assert.Equal(layout.Size, surface.Size);
+            Assert.Equal(surface.Controls.Cast<object>(), ((ComboBox)field("cbxObjects")).Items.Cast<object>());
             Assert.Equal(new[] { "VisibleLabel", "VisibleEditBox", "VisibleCheckBox", "VisibleSelectBox", "VisibleDateTimeBox" },
                 surface.Controls.Cast<System.Windows.Forms.Control>().Select(c => c.GetType().Name));
             Assert.Equal(layout.Controls.Select(c => new Rectangle(c.Position, c.Size)), surface.Controls.Cast<System.Windows.Forms.Control>().Select(c => c.Bounds));

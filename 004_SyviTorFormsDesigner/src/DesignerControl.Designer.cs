@@ -28,6 +28,7 @@ namespace SyviTor.Forms.Designer
 		/// </summary>
 		private void InitializeComponent()
 		{
+			this.components = new System.ComponentModel.Container();
 			this.pnlMain = new System.Windows.Forms.SplitContainer();
 			this.pnlLeft = new System.Windows.Forms.SplitContainer();
 			this.tabTopToolbox = new System.Windows.Forms.TabControl();
@@ -48,7 +49,7 @@ namespace SyviTor.Forms.Designer
 			this.tabProperties = new System.Windows.Forms.TabPage();
 			this.propControl = new System.Windows.Forms.PropertyGrid();
 			this.cbxObjects = new System.Windows.Forms.ComboBox();
-			this.mnuObject = new System.Windows.Forms.ContextMenuStrip();
+			this.mnuObject = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.mnuObjectDelete = new System.Windows.Forms.ToolStripMenuItem();
 			this.pnlMain.Panel1.SuspendLayout();
 			this.pnlMain.SuspendLayout();

@@ -17,6 +17,7 @@ namespace SyviTor.Forms.Designer
 		VisibleForm objForm;
 		VisibleObject refSelected;
 		bool newObjectSelected;
+		static XmlSerializer s_Serializer;
 		
 		public DesignerControl()
 		{
@@ -159,7 +160,7 @@ namespace SyviTor.Forms.Designer
 			collTypes[5] = typeof(SyviTor.Forms.Designer.Objects.Label);
 			collTypes[6] = typeof(SelectBox);
 			
-			XmlSerializer xs = new XmlSerializer(typeof(SyviTor.Forms.Designer.Objects.Form), collTypes);
+			XmlSerializer xs = s_Serializer ?? (s_Serializer = new XmlSerializer(typeof(SyviTor.Forms.Designer.Objects.Form), collTypes));
 			
 			// FileMode.Create overwrites an existing file.
 			using(FileStream fs = new FileStream(FileName, FileMode.Create))
@@ -181,7 +182,7 @@ namespace SyviTor.Forms.Designer
 			collTypes[5] = typeof(SyviTor.Forms.Designer.Objects.Label);
 			collTypes[6] = typeof(SelectBox);
 			
-			XmlSerializer xs = new XmlSerializer(typeof(SyviTor.Forms.Designer.Objects.Form), collTypes);
+			XmlSerializer xs = s_Serializer ?? (s_Serializer = new XmlSerializer(typeof(SyviTor.Forms.Designer.Objects.Form), collTypes));
 			
 			// DTDs are rejected and no external resolver is used, so a layout file containing a
 			// DOCTYPE fails to load instead of pulling in outside content.
@@ -192,7 +193,10 @@ namespace SyviTor.Forms.Designer
 			}
 			
 			pnlMain.Panel2.Controls.Clear();
+			objForm.Dispose();
 			objForm = null;
+			refSelected = null;
+			propControl.SelectedObject = null;
 			GC.Collect();
 			objForm = new VisibleForm(obj);
 			_addForm();
@@ -202,6 +206,7 @@ namespace SyviTor.Forms.Designer
 				o.Click+=new EventHandler(visibleObject_Click);
 				o.ContextMenuStrip = mnuObject;
 			}
+			objForm_OnControlsChanged(objForm, EventArgs.Empty);
 		}
 
 		void mnuObjectDelete_Click(object sender, EventArgs e)

@@ -53,6 +53,7 @@ namespace SyviTor.Forms.Designer.VisibleObjects
                     this.Controls.Add(new VisibleSelectBox(ctl as SelectBox));
                 }
             }
+            UpdateVisible();
         }
 
         private void InitializeComponent()
