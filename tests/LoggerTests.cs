@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Xml;
@@ -85,6 +86,34 @@ namespace SyviTor.Tests
             Assert.StartsWith("<p><b>", html);
             Assert.Contains("<b><i>Error</i></b>", html);
             Assert.Contains("Сообщение об ошибке</DT>", html);
+        }
+
+        [Fact]
+        public void LoggerFileNameTakesNoSlashFromTheCultureDate()
+        {
+            CultureInfo saved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                using (var log = new Logger.Logger(m_Dir, AbstractLog.EventImportance.Warning))
+                    log.AddEvent(AbstractLog.EventImportance.Error, "en-US");
+                Assert.Contains("en-US</DT>", File.ReadAllText(Path.Combine(m_Dir, DateTime.Now.ToString("M-d-yyyy") + ".html")));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
+
+        [Fact]
+        public void LoggerWriteThatFailsBlocksNoOtherThread()
+        {
+            var log = new Logger.Logger(m_Dir, AbstractLog.EventImportance.Warning);
+            log.Close();
+            log.AddEvent(AbstractLog.EventImportance.Error, "closed");
+            var other = new Thread(() => log.AddEvent(AbstractLog.EventImportance.Error, "other")) { IsBackground = true };
+            other.Start();
+            Assert.True(other.Join(5000));
         }
 
         [Fact]

@@ -21,9 +21,9 @@ namespace SyviTor.Logger
 
 		public override void Close()
 		{
-			// Closes even a connection passed in through "logconnection", which the caller may
-			// still be using.
-			_mConnection.Close();
+			// A connection passed in through "logconnection" is the caller's and stays open.
+			if (!m_Parameters.ContainsKey("logconnection"))
+				_mConnection.Close();
 		}
 
 		public override void Dispose()
@@ -34,6 +34,8 @@ namespace SyviTor.Logger
 				Close();
 			}
 			catch { }
+			// Освобождаем мьютекс
+			_mSync.Close();
 		}
 
 

@@ -46,8 +46,8 @@ namespace SyviTor.Logger
 				// Создаем каталог логов
 				Directory.CreateDirectory(Path1);
 
-			// Файл лога
-			string file = String.Format("{0}\\{1}.html", Path1, DateTime.Now.Date.ToString("d"));
+			// Файл лога: короткая дата культуры, косая черта в имени файла заменяется
+			string file = String.Format("{0}\\{1}.html", Path1, DateTime.Now.Date.ToString("d").Replace('/', '-'));
 			// Открываем
 			_mainStream = new FileStream(file, FileMode.Append, FileAccess.Write, FileShare.Read);
 
@@ -100,6 +100,8 @@ namespace SyviTor.Logger
 				Close();
 			}
 			catch { }
+			// Освобождаем мьютекс
+			_sync.Close();
 		}
 
 
@@ -130,19 +132,21 @@ namespace SyviTor.Logger
 			string message = String.Format("<p><b>{0}</b> ; <b><i>{1}</i></b> ; <DL><DT>[{4}] {2}</DT><DD>{3}</DD></DL></p><hr>",
 				DateTime.Now.ToString(), importance.ToString(), ex.Message, ex.StackTrace, Thread.CurrentThread.Name);
 
+			// An unnamed local Mutex serialises writers inside this process only; another
+			// process appending the same daily file is not excluded.
+			_sync.WaitOne();
 			try
 			{
-				// An unnamed local Mutex serialises writers inside this process only; another
-				// process appending the same daily file is not excluded.
-				_sync.WaitOne();
 				// Пишем
 				log.WriteLine(message);
 				log.Flush();
-				// ReleaseMutex is not in a finally block, so an exception from WriteLine leaves
-				// the mutex held by this thread and later writers from other threads block.
-				_sync.ReleaseMutex();
 			}
 			catch { }
+			finally
+			{
+				// Отпускаем мьютекс и при ошибке записи
+				_sync.ReleaseMutex();
+			}
 		}
 	}
 }

@@ -72,7 +72,8 @@ namespace SyviTor.Logger
 
 		public override void Dispose()
 		{
-			
+			// Освобождаем мьютекс
+			m_Sync.Close();
 		}
 
 		protected override void _open()
