@@ -26,7 +26,7 @@ service firebird3.0 start
 db=/var/lib/firebird/3.0/data/syvitor_test.fdb
 rm -f "$db"
 echo "CREATE DATABASE 'localhost:$db' DEFAULT CHARACTER SET UTF8;" | isql-fb -q -u "$ISC_USER" -p "$ISC_PASSWORD"
-isql-fb -q -u "$ISC_USER" -p "$ISC_PASSWORD" -i 005_SyviTorLogger/sql/LOG.sql "localhost:$db"
+isql-fb -q -u "$ISC_USER" -p "$ISC_PASSWORD" -i SyviTor.Logger/sql/LOG.sql "localhost:$db"
 export SYVITOR_FB_CONNECTION="DataSource=127.0.0.1;Database=$db;User=$ISC_USER;Password=$ISC_PASSWORD;Charset=UTF8"
 
 export MONO_IOMAP=all LANG=ru_RU.UTF-8
