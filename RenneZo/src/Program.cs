@@ -16,8 +16,6 @@ namespace RenneZo
 
         static void Main()
         {
-            Environment.GetCommandLineArgs();
-
             AppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             DataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"TelnoVik\Lanlavik\Updater");
 

@@ -26,8 +26,8 @@ namespace RenneZo
 		
 		protected override void doWork(object state)
 		{
-			int newVersion = UpdateController.getNewVersionCode();
-			int currentVersion = UpdateController.getCurrentVersionCode();
+			int newVersion = getNewVersionCode();
+			int currentVersion = getCurrentVersionCode();
 			
 			if (newVersion <= currentVersion)
 				return;
@@ -159,8 +159,7 @@ namespace RenneZo
 		    using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
 		    using (StreamReader reader = new StreamReader(response.GetResponseStream()))
 		    {
-		        string result = reader.ReadToEnd();
-		        return result;
+		        return reader.ReadToEnd();
 		    }
 		}
 
