@@ -21,33 +21,33 @@ namespace SyviTor.Logger
 		/// <summary>
 		/// Выводит логи в поток
 		/// </summary>
-		/// <param name="Path1">Путь</param>
+		/// <param name="LogPath">Путь</param>
 		/// <param name="Level">Уровень логирования</param>
-		public Logger(String Path1, EventImportance Level)
-			: this(Path1, Level, Encoding.Default)
+		public Logger(String LogPath, EventImportance Level)
+			: this(LogPath, Level, Encoding.Default)
 		{ }
 
 		/// <summary>
 		/// Выводит логи в поток
 		/// </summary>
-		/// <param name="Path1">Путь</param>
+		/// <param name="LogPath">Путь</param>
 		/// <param name="Level">Уровень логирования</param>
 		/// <param name="Codepage">Как писать: ANSI или UTF</param>
-		public Logger(String Path1, EventImportance Level, Encoding Codepage)
+		public Logger(String LogPath, EventImportance Level, Encoding Codepage)
 		{
 			// Сохраняем пути
-			logPath = Path1;
+			logPath = LogPath;
 
 			// Сохраняем уровень отладки
 			LogLevel = Level;
 
 			// Если каталога логов нет
-			if (!Directory.Exists(Path1))
+			if (!Directory.Exists(LogPath))
 				// Создаем каталог логов
-				Directory.CreateDirectory(Path1);
+				Directory.CreateDirectory(LogPath);
 
 			// Файл лога: короткая дата культуры, косая черта в имени файла заменяется
-			string file = String.Format("{0}\\{1}.html", Path1, DateTime.Now.Date.ToString("d").Replace('/', '-'));
+			string file = String.Format("{0}\\{1}.html", LogPath, DateTime.Now.Date.ToString("d").Replace('/', '-'));
 			// Открываем
 			_mainStream = new FileStream(file, FileMode.Append, FileAccess.Write, FileShare.Read);
 
