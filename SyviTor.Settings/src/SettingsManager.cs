@@ -145,8 +145,8 @@ namespace SyviTor.Settings
 
         private static SettingsParameterAttribute _getAttribute(object name)
         {
-            MemberInfo field = (MemberInfo)name.GetType().GetMember(name.ToString()).GetValue(0);
-            return (SettingsParameterAttribute)field.GetCustomAttributes(typeof(SettingsParameterAttribute), false).GetValue(0);
+            MemberInfo field = name.GetType().GetMember(name.ToString())[0];
+            return (SettingsParameterAttribute)field.GetCustomAttributes(typeof(SettingsParameterAttribute), false)[0];
 
         }
 

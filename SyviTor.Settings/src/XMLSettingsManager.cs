@@ -18,7 +18,7 @@ namespace SyviTor.Settings
             get
             {
                 return Path.Combine(
-                Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), "Config.xml");
+                Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "Config.xml");
             }
         }
 
@@ -66,7 +66,7 @@ namespace SyviTor.Settings
                 {
                     XmlSerializer s = new XmlSerializer(typeof(TConfig));
                     manager = new XMLSettingsManager<TConfig>();
-                    manager.m_Config = (TConfig)(s.Deserialize(fs));
+                    manager.m_Config = (TConfig)s.Deserialize(fs);
                 }
                 manager.m_Config.Check();
                 return manager;
