@@ -39,6 +39,6 @@ namespace SyviTor.Forms.Designer
         /// referenced object's name.
         /// </summary>
         public Type RealType { get; set; }
-        public Data() { ; }
+        public Data() { }
     }
 }

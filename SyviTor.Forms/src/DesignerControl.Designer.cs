@@ -149,7 +149,7 @@ namespace SyviTor.Forms.Designer
 			this.toolToolboxLabel.Name = "toolToolboxLabel";
 			this.toolToolboxLabel.Size = new System.Drawing.Size(182, 20);
 			this.toolToolboxLabel.Text = "Метка";
-			this.toolToolboxLabel.CheckedChanged += new System.EventHandler(this.toolToolboxLabel_CheckedChanged);
+			this.toolToolboxLabel.CheckedChanged += new System.EventHandler(this.toolToolbox_CheckedChanged);
 			// 
 			// toolToolboxEditBox
 			// 
@@ -160,7 +160,7 @@ namespace SyviTor.Forms.Designer
 			this.toolToolboxEditBox.Name = "toolToolboxEditBox";
 			this.toolToolboxEditBox.Size = new System.Drawing.Size(182, 20);
 			this.toolToolboxEditBox.Text = "Поле ввода";
-			this.toolToolboxEditBox.CheckedChanged += new System.EventHandler(this.toolToolboxLabel_CheckedChanged);
+			this.toolToolboxEditBox.CheckedChanged += new System.EventHandler(this.toolToolbox_CheckedChanged);
 			// 
 			// toolToolboxCheckBox
 			// 
@@ -171,7 +171,7 @@ namespace SyviTor.Forms.Designer
 			this.toolToolboxCheckBox.Name = "toolToolboxCheckBox";
 			this.toolToolboxCheckBox.Size = new System.Drawing.Size(182, 20);
 			this.toolToolboxCheckBox.Text = "Флажок";
-			this.toolToolboxCheckBox.CheckedChanged += new System.EventHandler(this.toolToolboxLabel_CheckedChanged);
+			this.toolToolboxCheckBox.CheckedChanged += new System.EventHandler(this.toolToolbox_CheckedChanged);
 			// 
 			// toolToolboxSelectBox
 			// 
@@ -182,7 +182,7 @@ namespace SyviTor.Forms.Designer
 			this.toolToolboxSelectBox.Name = "toolToolboxSelectBox";
 			this.toolToolboxSelectBox.Size = new System.Drawing.Size(182, 20);
 			this.toolToolboxSelectBox.Text = "Поле выбора";
-			this.toolToolboxSelectBox.CheckedChanged += new System.EventHandler(this.toolToolboxLabel_CheckedChanged);
+			this.toolToolboxSelectBox.CheckedChanged += new System.EventHandler(this.toolToolbox_CheckedChanged);
 			// 
 			// toolToolboxDateTimeBox
 			// 
@@ -193,7 +193,7 @@ namespace SyviTor.Forms.Designer
 			this.toolToolboxDateTimeBox.Name = "toolToolboxDateTimeBox";
 			this.toolToolboxDateTimeBox.Size = new System.Drawing.Size(182, 20);
 			this.toolToolboxDateTimeBox.Text = "Поле даты";
-			this.toolToolboxDateTimeBox.CheckedChanged += new System.EventHandler(this.toolToolboxLabel_CheckedChanged);
+			this.toolToolboxDateTimeBox.CheckedChanged += new System.EventHandler(this.toolToolbox_CheckedChanged);
 			// 
 			// tabTree
 			// 

@@ -118,7 +118,7 @@ namespace SyviTor.Forms.Designer
 		/// others raises this handler again for each one, and newObjectSelected is then rebuilt
 		/// from whatever is still checked.
 		/// </summary>
-		void toolToolboxLabel_CheckedChanged(object sender, EventArgs e)
+		void toolToolbox_CheckedChanged(object sender, EventArgs e)
 		{
 			if (sender is ToolStripButton && (sender as ToolStripButton).Checked)
 			{

@@ -15,7 +15,7 @@ namespace SyviTor.Forms.Designer.VisibleObjects
             objPicker.Visible = true;
             objPicker.Enabled = false;
             this.Controls.Add(objPicker);
-            SCO.DateTimeBox obj = new Designer.Objects.DateTimeBox();
+            SCO.DateTimeBox obj = new SCO.DateTimeBox();
             obj.Size = new System.Drawing.Size(this.Width, this.Height);
             mInnerObject = obj;
             // UpdateInternal runs right after, so Position and Size come from the panel's starting

@@ -30,7 +30,7 @@ namespace SyviTor.Forms.Designer.VisibleObjects
             InitializeComponent();
             mInnerObject = obj;
             // Model controls of any type not listed here get no visible counterpart.
-            foreach (SyviTor.Forms.Designer.Objects.Control ctl in obj.Controls)
+            foreach (Objects.Control ctl in obj.Controls)
             {
                 if (ctl is Objects.CheckBox)
                 {
